@@ -1,0 +1,25 @@
+using ZLogger;
+
+namespace QuareFen.Logging
+{
+    public class LoggerFactory
+    {
+        public LoggerFactory()
+        {
+            
+        }
+    }
+
+    public static class LoggerFactoryExtensions
+    {
+        /// <summary>
+        /// The builder is set up entirely by the caller's action before Build runs.
+        /// </summary>
+        public static MicrosoftLoggerImpl CreateZLogger(this LoggerFactory s, Action<IZLoggerBuilder> action)
+        {
+            IZLoggerBuilder currentBuilder = new ZLoggerBuilder();
+            action(currentBuilder);
+            return currentBuilder.Build();
+        }
+    }
+}
