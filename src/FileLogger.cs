@@ -1,8 +1,8 @@
 namespace QuareFen.Logging
 {
     /// <summary>
-    /// Writes plain text lines to a file and starts a new numbered file once a file has taken more
-    /// lines than the limit.
+    /// Writes plain text lines to a file and starts a new numbered file once a file holds as many
+    /// lines as the limit.
     /// </summary>
     public class FileLogger {
         private string filePathWithoutExtension;
@@ -36,9 +36,9 @@ namespace QuareFen.Logging
             {
                 writer!.WriteLine(message);
                 printedLinesInFile++;
-                // The check runs after the write, so each file holds linesLimit + 1 lines before
-                // the switch; with the default 10,000 a file ends at 10,001 lines.
-                if (printedLinesInFile > linesLimit)
+                // The check runs after the write, so a file that has just reached linesLimit lines
+                // is closed and the next line goes to a new file.
+                if (printedLinesInFile >= linesLimit)
                 {
                     OpenNewLogFile();
                 }
