@@ -5,7 +5,8 @@ namespace QuareFen.Logging;
 public interface IZLoggerBuilder
 {
     /// <summary>
-    /// Throws InvalidOperationException when neither a file name nor a rolling file name is set.
+    /// Throws InvalidOperationException when neither a file name, a rolling file name nor a file
+    /// path selector is set.
     /// </summary>
     MicrosoftLoggerImpl Build();
 
@@ -16,7 +17,8 @@ public interface IZLoggerBuilder
     IZLoggerBuilder SetRollingFileName(string fileName);
 
     /// <summary>
-    /// Clears both file names, so a file or rolling name must be set after this before Build.
+    /// Clears both file names, so Build writes to ZLogger's rolling file named by the selector unless
+    /// a file or rolling name is set after this.
     /// </summary>
     IZLoggerBuilder SetFilePathSelector(Func<DateTimeOffset, int, string> filePathSelector);
 

@@ -12,7 +12,7 @@ namespace QuareFen.Logging;
 
 /// <summary>
 /// Collects settings through fluent setters and turns them into one logger in Build; exactly one of
-/// FileName and RollingFileName is meant to be non-empty at build time.
+/// FileName, RollingFileName and FilePathSelector is meant to be in use at build time.
 /// </summary>
 internal class ZLoggerBuilder : IZLoggerBuilder
 {
@@ -48,11 +48,11 @@ internal class ZLoggerBuilder : IZLoggerBuilder
     }
 
     /// <summary>
-    /// The selector is not stored; both names are cleared, so Build throws unless a name is set
-    /// again afterwards.
+    /// Both names are cleared, so Build uses the selector unless a name is set again afterwards.
     /// </summary>
     public IZLoggerBuilder SetFilePathSelector(Func<DateTimeOffset, int, string> filePathSelector)
     {
+        options.FilePathSelector = filePathSelector;
         options.FileName = string.Empty;
         options.RollingFileName = string.Empty;
 
@@ -90,15 +90,16 @@ internal class ZLoggerBuilder : IZLoggerBuilder
     /// Builds ILogger, this can be injected as dependency
     /// If FileName was set, FileLogger writes to the file
     /// Else if RollingFileName was set, FileLogger writes to a cyclic log file that does not pass the specified limit RollingSizeKB.
+    /// Else if FilePathSelector was set, ZLogger's own rolling file writes to the paths it selects, rolling by RollingInterval and RollingSizeKB.
     /// </summary>
     /// <returns>ILogger implementation which provides ZLogger Logging</returns>
     public MicrosoftLoggerImpl Build()
     {
         // Empty and null are treated alike, so a builder with no name set fails here rather than
         // opening a path.
-        if (string.IsNullOrEmpty(options.FileName) && string.IsNullOrEmpty(options.RollingFileName))
+        if (string.IsNullOrEmpty(options.FileName) && string.IsNullOrEmpty(options.RollingFileName) && options.FilePathSelector == null)
         {
-            throw new InvalidOperationException("FileName or RollingFileName must be set.");
+            throw new InvalidOperationException("FileName, RollingFileName or FilePathSelector must be set.");
         }
 
         // Shared by both branches so plain and rolling output get the same line prefix and
@@ -127,6 +128,23 @@ internal class ZLoggerBuilder : IZLoggerBuilder
         };
 
         var msLogLevel = options.MinimumLogLevel.ToMicrosoftLogLevel();
+
+        if (string.IsNullOrEmpty(options.FileName) && string.IsNullOrEmpty(options.RollingFileName))
+        {
+            // Only the selector is set: ZLogger's own rolling file picks each path.
+            var rollingOptions = new ZLoggerRollingFileOptions
+            {
+                FilePathSelector = options.FilePathSelector!,
+                RollingInterval = options.RollingInterval,
+                RollingSizeKB = options.RollingSizeKB
+            };
+            optionSetter(rollingOptions);
+            rollingOptions.InternalErrorLogger = writeFailure => Trace.WriteLine(writeFailure);
+
+            var provider = new ZLoggerRollingFileLoggerProvider(rollingOptions);
+            var providerDrain = new Lazy<Task>(() => provider.DisposeAsync().AsTask());
+            return new MicrosoftLoggerImpl(provider.CreateLogger(typeof(QuareFenLoggerAdapter).FullName!), msLogLevel, () => providerDrain.Value);
+        }
 
         Stream logStream;
         ZLoggerFileOptions zLoggerOptions;
@@ -195,6 +213,7 @@ internal class ZLoggerBuilder : IZLoggerBuilder
         public LogLevel MinimumLogLevel { get; set; }
         public string? FileName { get; set; }
         public string? RollingFileName { get; set; }
+        public Func<DateTimeOffset, int, string>? FilePathSelector { get; set; }
         public RollingInterval RollingInterval { get; set; }
         /// <summary>
         /// Differs from the 512 * 1024 default on the rolling options class; this value wins when

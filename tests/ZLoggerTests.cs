@@ -77,6 +77,40 @@ public class ZLoggerTests : IDisposable
     }
 
     [Fact]
+    public void SelectorNamesZLoggersRollingFile()
+    {
+        WriteWithSelector("first", "second");
+
+        string[] lines = File.ReadAllLines(Path.Combine(dir, "app_0.log"));
+        Assert.Equal(2, lines.Length);
+        Assert.Matches(@"^\[[^\]]+\] \d+ \[Information\] - first$", lines[0]);
+        Assert.EndsWith("[Information] - second", lines[1]);
+    }
+
+    [Fact]
+    public void SelectorMovesToTheNextSequenceWhenTheFileIsFull()
+    {
+        File.WriteAllText(Path.Combine(dir, "app_0.log"), new string('x', 1100));
+        WriteWithSelector("next");
+
+        Assert.EndsWith("[Information] - next", Assert.Single(File.ReadAllLines(Path.Combine(dir, "app_1.log"))));
+    }
+
+    private void WriteWithSelector(params string[] messages)
+    {
+        MicrosoftLoggerImpl zLogger = new LoggerFactory().CreateZLogger(b => b
+            .SetFilePathSelector((timestamp, sequence) => Path.Combine(dir, $"app_{sequence}.log"))
+            .SetRollingSizeKB(1));
+        ILogger logger = new QuareFenLoggerAdapter(zLogger);
+        foreach (string message in messages)
+        {
+            logger.LogInfo(message);
+        }
+
+        zLogger.FlushAndClose();
+    }
+
+    [Fact]
     public void AdapterWritesEachCallAtItsLevel()
     {
         string path = Path.Combine(dir, "app.log");
