@@ -197,7 +197,7 @@ namespace QuareFen.Logging
         }
 
         /// <inheritdoc />
-        public void LogError(ref LogErrorInterpolatedStringHandler handler, Exception exception)
+        public void LogError([InterpolatedStringHandlerArgument("")] ref LogErrorInterpolatedStringHandler handler, Exception exception)
         {
             if (handler.IsEnabled)
             {
