@@ -12,7 +12,7 @@ namespace QuareFen.Logging
         /// Each level has its own multicast delegate; a logger registered for a level is added to
         /// that level and to every level above it.
         /// </summary>
-        private static event LoggerDelegate? DebugInfoLoggers;
+        private static event LoggerDelegate? DebugLoggers;
         private static event LoggerDelegate? InfoLoggers;
         private static event LoggerDelegate? WarningLoggers;
         private static event LoggerDelegate? ErrorLoggers;
@@ -30,7 +30,7 @@ namespace QuareFen.Logging
             switch (forLevel)
             {
                 case LogLevel.Debug:
-                    DebugInfoLoggers += logger;
+                    DebugLoggers += logger;
                     goto case LogLevel.Info;
 
                 case LogLevel.Info:
@@ -56,7 +56,7 @@ namespace QuareFen.Logging
         {
             // Removing from all four is harmless for levels the delegate never joined; registering
             // the same delegate twice and then unregistering once leaves one copy in place.
-            DebugInfoLoggers -= logger;
+            DebugLoggers -= logger;
             InfoLoggers -= logger;
             WarningLoggers -= logger;
             ErrorLoggers -= logger;
@@ -76,7 +76,7 @@ namespace QuareFen.Logging
                     // Each level invokes only its own list; the registration step already put
                     // lower-threshold loggers on the higher lists. An exception from one delegate
                     // stops the delegates after it.
-                    DebugInfoLoggers?.Invoke(message);
+                    DebugLoggers?.Invoke(message);
                     break;
                 case LogLevel.Info:
                     InfoLoggers?.Invoke(message);
@@ -100,7 +100,7 @@ namespace QuareFen.Logging
             // Log Level to existence check
             return level switch
             {
-                LogLevel.Debug => DebugInfoLoggers != null,
+                LogLevel.Debug => DebugLoggers != null,
                 LogLevel.Info => InfoLoggers != null,
                 LogLevel.Warning => WarningLoggers != null,
                 LogLevel.Error => ErrorLoggers != null,
