@@ -106,7 +106,7 @@ internal class ZLoggerBuilder : IZLoggerBuilder
         // exception block.
         Action<ZLoggerFileOptions> optionSetter = zLoggerOptions =>
         {
-            // PlainTextZLoggerFormetter can only set prefix template at once
+            // PlainTextZLoggerFormatter can only set prefix template at once
             zLoggerOptions.UsePlainTextFormatter(formatter =>
             {
                 // Produces lines such as "[timestamp] 12 [Information] - "; the thread id is empty
@@ -169,25 +169,25 @@ internal class ZLoggerBuilder : IZLoggerBuilder
         }
         else
         {
-            var rollingCycl = new ZLoggerRollingFileBySizeOptions();
-            zLoggerOptions = rollingCycl;
+            var rollingBySizeOptions = new ZLoggerRollingFileBySizeOptions();
+            zLoggerOptions = rollingBySizeOptions;
 
-            optionSetter(rollingCycl);
+            optionSetter(rollingBySizeOptions);
 
             // Values are copied onto the ZLogger options first so the stream is built from the
             // same settings the writer sees.
-            rollingCycl.RollingFileName = options.RollingFileName;
+            rollingBySizeOptions.RollingFileName = options.RollingFileName;
 
-            rollingCycl.RollingSizeKB = options.RollingSizeKB;
-            rollingCycl.MaxSizeRollBackups = options.MaxSizeRollBackups;
-            rollingCycl.PreserveLogFileNameExtension = options.PreserveLogFileNameExtension;
+            rollingBySizeOptions.RollingSizeKB = options.RollingSizeKB;
+            rollingBySizeOptions.MaxSizeRollBackups = options.MaxSizeRollBackups;
+            rollingBySizeOptions.PreserveLogFileNameExtension = options.PreserveLogFileNameExtension;
 
             logStream = new RollingFileBySizeStream(
-                rollingCycl.RollingFileName,
-                rollingCycl.RollingSizeKB,
-                rollingCycl.MaxSizeRollBackups,
-                rollingCycl.PreserveLogFileNameExtension,
-                rollingCycl.FileShared);
+                rollingBySizeOptions.RollingFileName,
+                rollingBySizeOptions.RollingSizeKB,
+                rollingBySizeOptions.MaxSizeRollBackups,
+                rollingBySizeOptions.PreserveLogFileNameExtension,
+                rollingBySizeOptions.FileShared);
         }
 
         // Route ZLogger's own internal writer failures to the .NET trace sink.
