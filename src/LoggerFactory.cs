@@ -15,7 +15,7 @@ namespace QuareFen.Logging
         /// <summary>
         /// The builder is set up entirely by the caller's action before Build runs.
         /// </summary>
-        public static MicrosoftLoggerImpl CreateZLogger(this LoggerFactory s, Action<IZLoggerBuilder> action)
+        public static MicrosoftLoggerImpl CreateZLogger(this LoggerFactory loggerFactory, Action<IZLoggerBuilder> action)
         {
             IZLoggerBuilder currentBuilder = new ZLoggerBuilder();
             action(currentBuilder);
