@@ -24,7 +24,7 @@ public interface IZLoggerBuilder
 
     IZLoggerBuilder SetRollingSizeKB(int rollingSizeKB = 512 * 1024);
 
-    IZLoggerBuilder SetMaxSizeRollBackups(int maxSizeRollBackups = 10);
+    IZLoggerBuilder SetMaxSizeRollBackups(int maxSizeRollBackups = LogFileNaming.MaxRollingBackups);
 
     IZLoggerBuilder SetPreserveLogFileNameExtension(bool preserveLogFileNameExtension = true);
 }

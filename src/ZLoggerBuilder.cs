@@ -70,7 +70,7 @@ internal class ZLoggerBuilder : IZLoggerBuilder
         return this;
     }
 
-    public IZLoggerBuilder SetMaxSizeRollBackups(int maxSizeRollBackups = 10)
+    public IZLoggerBuilder SetMaxSizeRollBackups(int maxSizeRollBackups = LogFileNaming.MaxRollingBackups)
     {
         options.MaxSizeRollBackups = maxSizeRollBackups;
 
@@ -220,7 +220,7 @@ internal class ZLoggerBuilder : IZLoggerBuilder
         /// SetRollingSizeKB is not called.
         /// </summary>
         public int RollingSizeKB { get; set; } = 5120;
-        public int MaxSizeRollBackups { get; set; } = 10;
+        public int MaxSizeRollBackups { get; set; } = LogFileNaming.MaxRollingBackups;
         public bool PreserveLogFileNameExtension { get; set; }
     }
     #endregion

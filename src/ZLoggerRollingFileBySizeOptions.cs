@@ -14,7 +14,7 @@ public sealed class ZLoggerRollingFileBySizeOptions : ZLoggerFileOptions
     /// <summary>
     /// Number of older rolled files kept alongside the current one.
     /// </summary>
-    public int MaxSizeRollBackups { get; set; } = 10;
+    public int MaxSizeRollBackups { get; set; } = LogFileNaming.MaxRollingBackups;
 
     public bool PreserveLogFileNameExtension { get; set; }
 }
